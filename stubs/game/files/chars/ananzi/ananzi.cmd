@@ -1,0 +1,1 @@
+; Stand-in for ananzi's normal AI (ai1)

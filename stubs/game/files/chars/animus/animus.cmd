@@ -1,0 +1,1 @@
+; Stand-in for animus's normal AI (ai1)

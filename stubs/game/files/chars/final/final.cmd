@@ -1,0 +1,1 @@
+; Stand-in for final's normal AI (ai1)

@@ -1,0 +1,1 @@
+; Stand-in for noroko's normal AI (ai1)

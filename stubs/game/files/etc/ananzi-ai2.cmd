@@ -1,0 +1,1 @@
+; Stand-in for ananzi's hard AI (ai2)

@@ -1,0 +1,1 @@
+; Stand-in for animus's hard AI (ai2)

@@ -1,0 +1,1 @@
+; Stand-in for final's hard AI (ai2)

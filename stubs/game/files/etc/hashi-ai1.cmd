@@ -1,0 +1,1 @@
+; Stand-in for hashi's normal AI (ai1)

@@ -1,0 +1,1 @@
+; Stand-in for hashi's hard AI (ai2)

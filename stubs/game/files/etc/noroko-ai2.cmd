@@ -1,0 +1,1 @@
+; Stand-in for noroko's hard AI (ai2)

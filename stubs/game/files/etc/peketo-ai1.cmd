@@ -1,0 +1,1 @@
+; Stand-in for peketo's normal AI (ai1)

@@ -1,0 +1,1 @@
+; Stand-in for peketo's hard AI (ai2)

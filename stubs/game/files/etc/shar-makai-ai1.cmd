@@ -1,0 +1,1 @@
+; Stand-in for shar-makai's normal AI (ai1)

@@ -1,0 +1,1 @@
+; Stand-in for shar-makai's hard AI (ai2)
