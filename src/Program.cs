@@ -258,12 +258,12 @@ namespace TheBlackHeart
                     // code extracts the same artwork again.
                     doUnlockGallery(i + 1, str);
                     // The +1 is taken off because the code just matched is not yet in the saved
-                    // list; for a repeat entry it is already counted, so a repeat of the last code
-                    // gives -1, not 0, and shows the plain repeat message.
+                    // list; for a repeat entry it is already counted, so a repeat with every code
+                    // saved gives -1.
                     int remaining = hashes.Length - Form1.settings.countUnlocked(hashes, true)-1;
                     if (Form1.settings.hasUnlocked(str))
                     {
-                        MessageBox.Show(remaining==0 ? "You already entered all artwork codes." : "You already entered that code.", "Nu-Uh!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(remaining<0 ? "You already entered all artwork codes." : "You already entered that code.", "Nu-Uh!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     else
                     {
