@@ -417,7 +417,7 @@ namespace TheBlackHeart
             if (!Directory.Exists("gallery")) Directory.CreateDirectory("gallery");
             
             try {
-				Process.Start("explorer.exe", "\""+path+"gallery\\" + "\"");	
+				Process.Start("explorer.exe", "\""+path+"gallery" + "\"");	
 			}
 			catch (Exception ex) { MessageBox.Show(ex.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error); }
 		}
