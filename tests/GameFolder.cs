@@ -30,11 +30,10 @@ namespace TheBlackHeart.Tests
             Actions.path = Directory.GetCurrentDirectory() + @"\";
         }
 
-        public Form1 Show()
+        public void Show()
         {
             Form = new Form1();
             Form.Show();
-            return Form;
         }
 
         public T Find<T>(string name) where T : Control
