@@ -95,17 +95,22 @@ namespace TheBlackHeart
             try
             {
                 XmlSerializer xmlSer = new XmlSerializer(typeof(Settings));
-                TextReader var = new StreamReader(file);
+                using (TextReader var = new StreamReader(file))
+                {
+                    Settings settings = (Settings)xmlSer.Deserialize(var);
+                    // The path is not serialized, so it is restored here; otherwise later writes would
+                    // have no target.
+                    settings.file = file;
 
-                Settings settings = (Settings)xmlSer.Deserialize(var);
-                // The path is not serialized, so it is restored here; otherwise later writes would
-                // have no target.
-                settings.file = file;
-                var.Close();
-                
-                return settings;
+                    return settings;
+                }
             }
             catch (IOException e)
+            {
+                MessageBox.Show(e.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return new Settings(file);
+            }
+            catch (InvalidOperationException e)
             {
                 MessageBox.Show(e.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return new Settings(file);
@@ -377,6 +382,7 @@ namespace TheBlackHeart
 			} 
             catch (System.IO.FileNotFoundException) {
 				MessageBox.Show ("Could not find workfiles. Did you run the launcher from the correct dir?", "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return (false);
 			} 
             catch(System.IO.IOException e) {
 			    MessageBox.Show(e.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -36,6 +36,16 @@ namespace TheBlackHeart.Tests
         }
 
         [Fact]
+        public void A_malformed_file_says_so_and_gives_defaults()
+        {
+            File.WriteAllText(file, "<tbhSettings><language>spanish</lang");
+            Settings settings = null;
+            Assert.Single(GameFolder.Boxes(() => settings = Settings.read(file)));
+            Assert.Equal(new[] { "english", "normal" }, new[] { settings.Language, settings.Difficulty });
+            File.Delete(file);
+        }
+
+        [Fact]
         public void Values_other_than_english_or_normal_read_as_spanish_and_hard()
         {
             File.WriteAllText(file, "<tbhSettings><language>French</language><difficulty>easy</difficulty></tbhSettings>");
