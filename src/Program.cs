@@ -406,6 +406,7 @@ namespace TheBlackHeart
 			} 
             catch (System.IO.FileNotFoundException) {
 				MessageBox.Show ("Could not find workfiles. Did you run the launcher from the correct dir?", "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return (false);
 			} 
             catch(System.IO.IOException e) {
 				MessageBox.Show(e.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
