@@ -62,10 +62,8 @@ namespace TheBlackHeart
                 // The serializer may pass null when the element is absent; the current list is
                 // kept then.
                 if (value == null) return;
-                string[] x = value as string[];
-
                 unlocked.Clear();
-                foreach (string s in x)
+                foreach (string s in value)
                     unlocked.AddLast(s);
             }
             get
@@ -95,9 +93,9 @@ namespace TheBlackHeart
             try
             {
                 XmlSerializer xmlSer = new XmlSerializer(typeof(Settings));
-                using (TextReader var = new StreamReader(file))
+                using (TextReader reader = new StreamReader(file))
                 {
-                    Settings settings = (Settings)xmlSer.Deserialize(var);
+                    Settings settings = (Settings)xmlSer.Deserialize(reader);
                     // The path is not serialized, so it is restored here; otherwise later writes would
                     // have no target.
                     settings.file = file;
@@ -123,10 +121,10 @@ namespace TheBlackHeart
         private void write()
         {
             XmlSerializer xmlSer = new XmlSerializer(typeof(Settings));
-            TextWriter var = new StreamWriter(file);
+            TextWriter writer = new StreamWriter(file);
             
-            xmlSer.Serialize(var, this);
-            var.Close();
+            xmlSer.Serialize(writer, this);
+            writer.Close();
         }
 
         public void setDifficulty(bool difficulty)
