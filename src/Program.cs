@@ -208,7 +208,7 @@ namespace TheBlackHeart
 
         static System.Security.Cryptography.SHA1CryptoServiceProvider sha = new System.Security.Cryptography.SHA1CryptoServiceProvider();
 
-        static string[] hashes = { 
+        static string[] artworkHashes = { 
                                        "r2waDKJx8mUHIKvJoXOMmdEbQmk=",
                                        "Fa9BovLF5imGQ6c1DeGf4uskEpk=",
                                        "kdn5/PpFMrU3GI0dIgx89gOyo6Y=",
@@ -232,7 +232,7 @@ namespace TheBlackHeart
                                        "rp95pJloDY8jSgIfI47zxT1Di4Y=",
                                     };
 
-        static string[] hashes2 = {
+        static string[] characterHashes = {
 
                                     "oV+LgaFgtO6+XITp47Zch7my8Y4=",
                                     "malGXxp5GIe/CtejEbF/h1yS0oQ=",
@@ -253,9 +253,9 @@ namespace TheBlackHeart
             str = str.ToLower();
             String hash = SHA1(str);
 
-            for (int i = 0; i < hashes.Length; i++)
+            for (int i = 0; i < artworkHashes.Length; i++)
             {
-                if (hash.CompareTo(hashes[i]) == 0)
+                if (hash.CompareTo(artworkHashes[i]) == 0)
                 {
                     // The archive is extracted before the duplicate check, so re-entering a known
                     // code extracts the same artwork again.
@@ -263,7 +263,7 @@ namespace TheBlackHeart
                     // The +1 is taken off because the code just matched is not yet in the saved
                     // list; for a repeat entry it is already counted, so a repeat with every code
                     // saved gives -1.
-                    int remaining = hashes.Length - Form1.settings.countUnlocked(hashes, true)-1;
+                    int remaining = artworkHashes.Length - Form1.settings.countUnlocked(artworkHashes, true)-1;
                     if (Form1.settings.hasUnlocked(str))
                     {
                         MessageBox.Show(remaining<0 ? "You already entered all artwork codes." : "You already entered that code.", "Nu-Uh!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -280,10 +280,10 @@ namespace TheBlackHeart
                     return true;
                 }
 
-                // Both tables share one loop index, so a code is checked against hashes2 only
-                // while i is below its length; hashes2 must never be longer than hashes or its
-                // tail entries are never compared.
-                if (i < hashes2.Length && hash.CompareTo(hashes2[i]) == 0)
+                // Both tables share one loop index, so a code is checked against characterHashes
+                // only while i is below its length; characterHashes must never be longer than
+                // artworkHashes or its tail entries are never compared.
+                if (i < characterHashes.Length && hash.CompareTo(characterHashes[i]) == 0)
                 {
                     if (Form1.settings.hasUnlocked(str))
                     {
@@ -294,7 +294,7 @@ namespace TheBlackHeart
                         Form1.settings.AddUnlocked(str);
                         // The new code is added first so the count includes it; with six entries,
                         // the sixth accepted code gives 6 - 6 = 0 and unlocks the character.
-                        int remaining = hashes2.Length - Form1.settings.countUnlocked(hashes2);
+                        int remaining = characterHashes.Length - Form1.settings.countUnlocked(characterHashes);
                         if (remaining == 0)
                         {
                             MessageBox.Show("Congratulations, you unlocked Final as playable character!",
@@ -371,10 +371,10 @@ namespace TheBlackHeart
                 File.Copy(path + "files/etc/select-"+ (lang ? "SP" : "EN") + ".def",path + @"files/data/select.def",true);
                 File.Copy(path + "files/etc/system-"+ (lang ? "SP" : "EN") + ".def",path + @"files/data/system.def",true);
 
-                // Only when every hashes2 code is saved does the select file get the extra slot
-                // line; it is redone on every language switch because the copies above overwrite
-                // it.
-                if (Form1.settings.countUnlocked(hashes2) - hashes2.Length == 0)
+                // Only when every characterHashes code is saved does the select file get the extra
+                // slot line; it is redone on every language switch because the copies above
+                // overwrite it.
+                if (Form1.settings.countUnlocked(characterHashes) - characterHashes.Length == 0)
                     replaceInFile(path + @"files/data/select.def", "1;;;;", "final/final" + (lang ? "" : "-eng" )
                                                                         + ",stages/caos" + (lang ? "" : "-eng" ) + ".def,order = 10");
 			} 

@@ -19,7 +19,7 @@ namespace TheBlackHeart.Tests
         {
             using (GameFolder game = new GameFolder())
             {
-                game.Point("hashes", Codes("art", 21));
+                game.Point("artworkHashes", Codes("art", 21));
                 File.WriteAllText("picture.txt", "artwork");
                 GameFolder.Run("7za", "a -t7z -bd -part0 files/etc/gallery_1.dat picture.txt");
                 game.Show();
@@ -41,7 +41,7 @@ namespace TheBlackHeart.Tests
         {
             using (GameFolder game = new GameFolder())
             {
-                game.Point("hashes", Codes("art", 21));
+                game.Point("artworkHashes", Codes("art", 21));
                 game.Show();
                 foreach (string code in Codes("art", 21).Skip(2))
                     Form1.settings.AddUnlocked(code);
@@ -59,7 +59,7 @@ namespace TheBlackHeart.Tests
         {
             using (GameFolder game = new GameFolder())
             {
-                game.Point("hashes2", Codes("char", 6));
+                game.Point("characterHashes", Codes("char", 6));
                 game.Show();
 
                 var boxes = game.Unlock(Codes("char", 6).Concat(new[] { "char5" }).ToArray());
