@@ -271,7 +271,7 @@ namespace TheBlackHeart
                     else
                     {
                         MessageBox.Show("New piece of artwork unlocked!" +
-                        (remaining>0 ? "\nPlay in other combinations to unlock more: " + (remaining<7 ? numbers[remaining-1] : remaining.ToString()) + " more avaiblable." :
+                        (remaining>0 ? "\nPlay in other combinations to unlock more: " + (remaining<numbers.Length ? numbers[remaining-1] : remaining.ToString()) + " more avaiblable." :
                         "\nCongratulations, you unlocked all pieces of artwork!"),
                         "Code Accepted!",
                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
