@@ -7,11 +7,11 @@ namespace TheBlackHeart
 	public class Form1 : System.Windows.Forms.Form
 	{
         /// <summary>
-        /// Underlined bold marks the chosen option inside a group; plain bold (activeFont2) marks
-        /// the open tab button.
+        /// Underlined bold marks the chosen option inside a group; plain bold (activeTabFont)
+        /// marks the open tab button.
         /// </summary>
         private static Font activeFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold | FontStyle.Underline, GraphicsUnit.Point, ((byte)(0)));
-        private static Font activeFont2 = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+        private static Font activeTabFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
         private static Font inactiveFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 
         public static Settings settings = null;
@@ -314,7 +314,7 @@ namespace TheBlackHeart
             // The three groups sit at the same spot and size, so exactly one must be visible. Each
             // tab handler sets all three groups and all three tab fonts.
             group_diff.Visible = true;
-            button1.Font = activeFont2;
+            button1.Font = activeTabFont;
 
             group_lang.Visible = false;
             button2.Font = inactiveFont;
@@ -326,7 +326,7 @@ namespace TheBlackHeart
         private void button1_Click(object sender, EventArgs e)
         {
             group_diff.Visible = true;
-            button1.Font = activeFont2;
+            button1.Font = activeTabFont;
 
             group_lang.Visible = false;
             button2.Font = inactiveFont;
@@ -341,7 +341,7 @@ namespace TheBlackHeart
             button1.Font = inactiveFont;
 
             group_lang.Visible = true;
-            button2.Font = activeFont2;
+            button2.Font = activeTabFont;
 
             group_unlock.Visible = false;
             button4.Font = inactiveFont;
@@ -356,7 +356,7 @@ namespace TheBlackHeart
             button2.Font = inactiveFont;
 
             group_unlock.Visible = true;
-            button4.Font = activeFont2;
+            button4.Font = activeTabFont;
         }
 
         private void play_click(object sender, EventArgs e)
